@@ -1,0 +1,5 @@
+using System;
+using System.Resources;
+using System.Runtime.CompilerServices;
+
+[assembly: CLSCompliant(true)]
