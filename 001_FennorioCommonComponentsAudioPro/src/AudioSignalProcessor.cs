@@ -104,9 +104,8 @@ namespace Fennorio.CommonComponents.AudioProcessing
             {
                 try
                 {
-                    // 8-bit samples are returned unsigned, 0 to 255, so their mean sits near 128
-                    // rather than 0.
-                    return (buffer[index]);
+                    // 8-bit PCM is unsigned with silence at 128: centred on 0 like the 16-bit samples.
+                    return (buffer[index] - 128);
                 }
                 catch
                 {
@@ -133,7 +132,8 @@ namespace Fennorio.CommonComponents.AudioProcessing
 
                 try
                 {
-                    buffer[0] = (byte)(value & 255);
+                    // Clamps to the signed 8-bit range, then shifts back to unsigned around 128.
+                    buffer[0] = (byte)(((value >= 0) ? Math.Min(value, SByte.MaxValue) : Math.Max(value, SByte.MinValue)) + 128);
                 }
                 catch
                 {

@@ -118,11 +118,9 @@ namespace Fennorio.CommonComponents.AudioProcessing
                         }
                     };
 
-                    // The result of processing is ignored, so this method returns true even when
-                    // reading fails part way.
-                    signalProcessor.ProcessStreamSamples(inputAudioStream, samplesProcessor); outputStream.Flush();
+                    bool result = signalProcessor.ProcessStreamSamples(inputAudioStream, samplesProcessor); outputStream.Flush();
 
-                    return true;
+                    return result;
                 }
                 else return false;
             }

@@ -126,7 +126,7 @@ namespace Fennorio.CommonComponents.AudioProcessing
                         }
                     };
                     
-                    signalProcessor.ProcessStreamSamples(inputStream, samplesProcessor); outputStream.Flush();
+                    result = signalProcessor.ProcessStreamSamples(inputStream, samplesProcessor); outputStream.Flush();
                 }
                 else return false;
             }
