@@ -262,10 +262,10 @@ namespace Fennorio.CommonComponents.CommonAudio
         /// <returns>Current volume in percentage</returns>
         private static int VolumePercentage(this MixerLine line)
         {
-            // Truncates toward zero, so a value one step below the maximum reports 99. A line
-            // whose VolumeMax is 0 gives NaN or infinity, and the cast of that result is
-            // unspecified.
-            return (int)(((double)line.Volume / (double)line.VolumeMax) * 100);
+            // Rounds to the nearest percent: SetAudioSettings already truncated the line value, so a
+            // level set to 45 reads back as 45. A line whose VolumeMax is 0 gives NaN or infinity,
+            // and the cast of that result is unspecified.
+            return (int)Math.Round(((double)line.Volume / (double)line.VolumeMax) * 100);
         }
 
         #endregion // Private Methods
