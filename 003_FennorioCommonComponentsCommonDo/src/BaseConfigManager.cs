@@ -4,7 +4,7 @@ using System.ServiceModel.Configuration;
 
 namespace Fennorio.CommonComponents.CommonDomain
 {
-    public abstract class BaseConfigManager : BaseService<IConfigManager>
+    public abstract class BaseConfigManager : BaseService<IConfigManager>, IConfigManager
     {
         /// <summary>
         /// Both ports default to 8004 when the appSettings entry is missing or empty.

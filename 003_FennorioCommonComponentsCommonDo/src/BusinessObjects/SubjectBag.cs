@@ -536,8 +536,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
         string value = "";
         // A customized display name wins over the property name. The lookup uses the name
         // ReverseLookup returns, not the property name itself.
-        if (CustomizedPropertyDescriptor.CustomizedNames.ContainsKey(name))
-          value = CustomizedPropertyDescriptor.CustomizedNames[name];
+        if (CustomPropertyDescriptor.CustomizedNames.ContainsKey(name))
+          value = CustomPropertyDescriptor.CustomizedNames[name];
         else
           value = info.Name;
 

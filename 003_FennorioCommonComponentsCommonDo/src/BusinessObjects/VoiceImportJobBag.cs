@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Fennorio.Admin.CommonComponents.BusinessObjects;
 using Spe = Fennorio.Atlas.CommonComponents.SpeechServerInterface;
 
 namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects

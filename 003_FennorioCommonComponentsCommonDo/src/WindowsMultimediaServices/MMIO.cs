@@ -29,6 +29,8 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
         [DllImport("winmm.dll", EntryPoint = "mmioDescend")]
         private static extern MMIOError Descend(IntPtr hmmio, [In, Out] ref MMCKINFO lpck, IntPtr lpckParent, RiffChunkFlags uFlags);
 
+        public static MMIOError Descend(IntPtr hmmio, ref MMCKINFO lpck, RiffChunkFlags uFlags) => Descend(hmmio, ref lpck, IntPtr.Zero, uFlags);
+
         [DllImport("winmm.dll", EntryPoint = "mmioFlush")]
         public static extern MMIOError Flush(IntPtr hmmio, FlushFlags uFlags);
 
@@ -213,6 +215,7 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
             /// No error.
             /// </summary>
             NoError         = 0,
+            Success         = NoError,
             /// <summary>
             /// File not found.
             /// </summary>
