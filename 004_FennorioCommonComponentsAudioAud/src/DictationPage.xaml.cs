@@ -41,7 +41,8 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
                 this.silenceCountLabel.Visibility = System.Windows.Visibility.Visible;
             }
 
-            this.levelProgressBar.Maximum = this.calibrator.MaximumSPL;
+            // The levels shown are percentages of the calibrator's MaximumSPL.
+            this.levelProgressBar.Maximum = 100;
             this.levelProgressBar.Minimum = MinimumSPLDisplayed;
 
             this.Title = string.Format(Properties.Resources.Calibrating, this.calibrator.Microphone.Name);

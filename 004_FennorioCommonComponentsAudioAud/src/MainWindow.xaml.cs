@@ -90,11 +90,10 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
             this.retryButton.SetBinding(Button.IsEnabledProperty, new Binding(Member.Of(() => this.CurrentPage.RetryAvailable)) { Source = this.CurrentPage });
             this.retryButton.SetBinding(Button.VisibilityProperty, new Binding(Member.Of(() => this.CurrentPage.RetryVisible)) { Source = this.CurrentPage });
 
-            // hook new page
-            this.CurrentPage.Navigated();
-            // Navigated runs first, so the None raised by the calibrator's Start reaches no
-            // handler here; later results do.
+            // hook new page before it starts, so a result raised by Navigated (an Error from the
+            // calibrator's Start) reaches the handler.
             this.CurrentPage.ResultChanged += new EventHandler<CalibrationResultChangedEventArgs>(ResultChanged);
+            this.CurrentPage.Navigated();
         }
 
         private void beginClicked(object sender, RoutedEventArgs e)
