@@ -21,13 +21,13 @@ namespace Fennorio.CommonComponents.CommonDomain
                 while (remainingText.Length > lastQuoteIndex + 1 && remainingText[lastQuoteIndex + 1] == '\"')
                     lastQuoteIndex = remainingText.IndexOf("\"", lastQuoteIndex + 2);
 
-                // A closing quote at the very end, or none at all, leaves no separator after it,
-                // so the rest of the text becomes the cell and remainingText is left unchanged.
-                if (lastQuoteIndex > 0 && lastQuoteIndex != remainingText.Length - 1)
+                if (lastQuoteIndex > 0)
                 {
                     returnString = remainingText.Substring(1, lastQuoteIndex - 1);
-                    // Drops the closing quote and the one separator character that follows it.
-                    remainingText = remainingText.Substring(lastQuoteIndex + 2, remainingText.Length - lastQuoteIndex - 2);
+                    // Drops the closing quote and the separator that follows it, a comma or a line
+                    // end; a cell that ends the text leaves nothing.
+                    remainingText = remainingText.Substring(lastQuoteIndex + 1);
+                    remainingText = remainingText.Substring(remainingText.StartsWith(Environment.NewLine) ? Environment.NewLine.Length : Math.Min(1, remainingText.Length));
                 }
                 else
                 {
@@ -47,18 +47,18 @@ namespace Fennorio.CommonComponents.CommonDomain
                 else if (endOfLineIndex >= 0)
                     endIndex = endOfLineIndex;
                 else
-                    endIndex = remainingText.Length - 1;
+                    endIndex = remainingText.Length;
 
                 if (endIndex > 0)
                     returnString = remainingText.Substring(0, endIndex);
 
                 if (remainingText.Length != 0)
                 {
-                    // A newline separator is two characters long, so two are skipped.
+                    // A line end separator is as long as Environment.NewLine.
                     if (endIndex == endOfLineIndex)
-                        remainingText = remainingText.Substring(endIndex + 2, remainingText.Length - endIndex - 2);
+                        remainingText = remainingText.Substring(endIndex + Environment.NewLine.Length);
                     else
-                        remainingText = remainingText.Substring(endIndex + 1, remainingText.Length - endIndex - 1);
+                        remainingText = remainingText.Substring(Math.Min(endIndex + 1, remainingText.Length));
                 }
             }
 

@@ -323,9 +323,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
             string hotkeyString = string.Empty;
             Content? content = this.GetContent(new DeviceProperties(button, isFootPedal, isFootPedalDoubleClick, isShiftOn));
 
-            // A binding with a null Hotkey falls through to the property, and null.Length would
-            // throw. Bindings read from XML without a Hotkeys attribute have a null Hotkey.
-            string hotkey = content.HasValue ? content.Value.Hotkey : string.Empty;
+            // Bindings read from XML without a Hotkeys attribute have a null Hotkey: no hotkey.
+            string hotkey = content.HasValue ? content.Value.Hotkey ?? string.Empty : string.Empty;
             if (hotkey.Length != 0)
             {
                 // The comma-separated groups are counted only to decide when to open the
@@ -1338,8 +1337,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
                 if (!string.IsNullOrEmpty(rootPath) && Directory.Exists(rootPath))
                 {
                     // The root folder itself is merged with an empty user id, so its file names
-                    // carry no "_A" suffix.
-                    var mergedConfig = MergeConfigFiles(rootPath, string.Empty);
+                    // carry no "_A" suffix. A backslash is added as for the subfolders below.
+                    var mergedConfig = MergeConfigFiles(rootPath + @"\", string.Empty);
 
                     // This is a plain string compare of the serialized XML. It works only because
                     // both sides are built by the same Serialize call, starting from the same five

@@ -127,9 +127,9 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A Boolean value equivalent to the value of this instance.</returns>
         public bool ToBoolean(IFormatProvider provider)
         {
-            // TimeSpan does not implement IConvertible, so Convert throws InvalidCastException.
-            // The same applies to the other numeric, char and DateTime conversions below.
-            return Convert.ToBoolean(this.timeSpan, provider);
+            // This and the numeric and char conversions below convert the duration's ticks
+            // (DateTime is not convertible from a number and still throws InvalidCastException).
+            return Convert.ToBoolean(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>An 8-bit unsigned integer equivalent to the value of this instance.</returns>
         public byte ToByte(IFormatProvider provider)
         {
-            return Convert.ToByte(this.timeSpan, provider);
+            return Convert.ToByte(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A Unicode character equivalent to the value of this instance.</returns>
         public char ToChar(IFormatProvider provider)
         {
-            return Convert.ToChar(this.timeSpan, provider);
+            return Convert.ToChar(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A DateTime value equivalent to the value of the current Duration object.</returns>
         public DateTime ToDateTime(IFormatProvider provider)
         {
-            return Convert.ToDateTime(this.timeSpan, provider);
+            return Convert.ToDateTime(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A decimal number equivalent to the value of the current Duration object.</returns>
         public decimal ToDecimal(IFormatProvider provider)
         {
-            return Convert.ToDecimal(this.timeSpan, provider);
+            return Convert.ToDecimal(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -179,7 +179,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A double-precision floating-point number equivalent to the value of the current Duration object.</returns>
         public double ToDouble(IFormatProvider provider)
         {
-            return Convert.ToDouble(this.timeSpan, provider);
+            return Convert.ToDouble(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 16-bit signed integer equivalent to the value of the current Duration object.</returns>
         public short ToInt16(IFormatProvider provider)
         {
-            return Convert.ToInt16(this.timeSpan, provider);
+            return Convert.ToInt16(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -199,7 +199,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 32-bit signed integer equivalent to the value of the current Duration object.</returns>
         public int ToInt32(IFormatProvider provider)
         {
-            return Convert.ToInt32(this.timeSpan, provider);
+            return Convert.ToInt32(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 64-bit signed integer equivalent to the value of the current Duration object.</returns>
         public long ToInt64(IFormatProvider provider)
         {
-            return Convert.ToInt64(this.timeSpan, provider);
+            return Convert.ToInt64(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -219,7 +219,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 8-bit signed integer equivalent to the value of the current Duration object.</returns>
         public sbyte ToSByte(IFormatProvider provider)
         {
-            return Convert.ToSByte(this.timeSpan, provider);
+            return Convert.ToSByte(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A single-precision floating-point number equivalent to the value of the current Duration object.</returns>
         public float ToSingle(IFormatProvider provider)
         {
-            return Convert.ToSingle(this.timeSpan, provider);
+            return Convert.ToSingle(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 16-bit unsigned integer equivalent to the value of the current Duration object.</returns>
         public ushort ToUInt16(IFormatProvider provider)
         {
-            return Convert.ToUInt16(this.timeSpan, provider);
+            return Convert.ToUInt16(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -273,7 +273,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 32-bit unsigned integer equivalent to the value of the current Duration object.</returns>
         public uint ToUInt32(IFormatProvider provider)
         {
-            return Convert.ToUInt32(this.timeSpan, provider);
+            return Convert.ToUInt32(this.timeSpan.Ticks, provider);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>A 64-bit unsigned integer equivalent to the value of the current Duration object.</returns>
         public ulong ToUInt64(IFormatProvider provider)
         {
-            return Convert.ToUInt64(this.timeSpan, provider);
+            return Convert.ToUInt64(this.timeSpan.Ticks, provider);
         }
 
         #endregion
