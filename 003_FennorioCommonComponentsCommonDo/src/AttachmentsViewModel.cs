@@ -74,13 +74,12 @@ namespace Fennorio.CommonComponents.CommonDomain
                     attachment.Filename = Path.GetFileName(attachment.Filename);
                 }
 
-                // An exception raised above still leads to the event and the true return value
-                // below.
                 this.Attachments.Add(attachment);
             }
             catch (Exception ex)
             {
                 System.Diagnostics.Trace.TraceError(ex.ToString());
+                return false;
             }
             
             if (this.AttachmentsCollectionChanged != null)

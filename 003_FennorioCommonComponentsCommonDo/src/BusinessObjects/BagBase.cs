@@ -184,9 +184,10 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
         protected static List<T> ConvertTableToBags<T>(DataTable table) where T : BagBase
         {
             List<T> subjectBags = new List<T>();
-            // Throws KeyNotFoundException when no mapping has been registered for T, unlike the
-            // single-row path, which falls back to OtherInformation.
-            TypeMapping mapping = Mappings[typeof(T).Name];
+            // With no mapping registered for T, every column goes to OtherInformation, as in the
+            // single-row path.
+            TypeMapping mapping;
+            Mappings.TryGetValue(typeof(T).Name, out mapping);
             foreach (DataRow row in table.Rows)
             {
                 subjectBags.Add(ConvertRowToBag<T>(row, mapping));               
@@ -273,8 +274,9 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
                             else
                             {
                                 // Convert.ChangeType throws when the stored value cannot be
-                                // converted to the property type.
-                                property.SetValue(row_result, Convert.ChangeType(row[column], property.PropertyType), null);
+                                // converted to the property type; a nullable property takes its
+                                // underlying type.
+                                property.SetValue(row_result, Convert.ChangeType(row[column], Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType), null);
                             }
                         }
                         else

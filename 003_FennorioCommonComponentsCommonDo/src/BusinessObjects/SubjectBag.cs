@@ -584,10 +584,9 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
       {
         if (this.DateOfBirth > DateTime.MinValue)
         {
-          // One year is subtracted if the birthday has not yet come this year. Born 10 Jun 1980,
-          // on 1 Mar 2024 this gives 2024-1980-1 = 43. Comparing DayOfYear can be off by one day
-          // around leap years.
-          subjectAge = DateTime.Today.Year - this.DateOfBirth.Year - (this.DateOfBirth.DayOfYear <= DateTime.Today.DayOfYear ? 0 : 1);
+          // One year is subtracted if the birthday (month and day) has not yet come this year.
+          // Born 10 Jun 1980, on 1 Mar 2024 this gives 2024-1980-1 = 43.
+          subjectAge = DateTime.Today.Year - this.DateOfBirth.Year - (this.DateOfBirth.Month * 100 + this.DateOfBirth.Day <= DateTime.Today.Month * 100 + DateTime.Today.Day ? 0 : 1);
         }
         else
           subjectAge = -1;

@@ -1474,6 +1474,8 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
             rtb.Rtf = RTFText;
             returnString = rtb.Text;
             FieldFormat fieldFormat = FieldFormat.None;
+            // Tags before this position could not be parsed and stay in the text.
+            int searchStart = 0;
 
             try
             {
@@ -1529,13 +1531,16 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
                             // are filled in a single pass with one lookup.
                             returnString = returnString.Replace(origTag, fieldValue);
                         }
+                        else
+                        {
+                            // A tag whose FieldData cannot be built is left in place and the
+                            // search goes on after it.
+                            searchStart = endTag + Constants.EndFieldDelimiter.Length;
+                        }
 
-                        // The search restarts from index 0 every pass. A tag whose FieldData
-                        // cannot be built is left in place, so the same positions come back and
-                        // the loop does not advance past it; the loop ends only when no start
-                        // delimiter precedes an end delimiter.
-                        startTag = returnString.IndexOf(Constants.StartFieldDelimiter);
-                        endTag = returnString.IndexOf(Constants.EndFieldDelimiter);
+                        // The loop ends when no start delimiter precedes an end delimiter.
+                        startTag = returnString.IndexOf(Constants.StartFieldDelimiter, searchStart);
+                        endTag = returnString.IndexOf(Constants.EndFieldDelimiter, searchStart);
                     }
                 }
             }
