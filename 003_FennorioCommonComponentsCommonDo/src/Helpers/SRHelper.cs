@@ -37,6 +37,10 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
 
                 if (answer != null)
                 {
+                    // The table holds neither the word's session nor its position in the original
+                    // audio: both are restored from the answer it belongs to.
+                    word.SessionId = answer.SessionId;
+                    word.OriginalRelativeAudioPosition = answer.OriginalRelativeAudioPosition.Value + (word.AudioPosition.Value - answer.AudioPosition.Value);
                     answer.PrimaryResult.Words.Add(word);
                 }
 

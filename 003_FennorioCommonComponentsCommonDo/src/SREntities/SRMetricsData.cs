@@ -63,9 +63,8 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
 
             RecognizedWords.Sort((x, y) => x.TextPosition.CompareTo(y.TextPosition));
 
-            // Stops two short of the end, so the gap after the second-to-last word is never
-            // examined.
-            for (int i = 0; i < this.RecognizedWords.Count - 2; i++)
+            // Every gap between two consecutive recognized words is examined.
+            for (int i = 0; i < this.RecognizedWords.Count - 1; i++)
             {
                 int startPosition = this.RecognizedWords[i].TextPosition + this.RecognizedWords[i].TextLength;
                 int endPosition = this.RecognizedWords[i + 1].TextPosition;

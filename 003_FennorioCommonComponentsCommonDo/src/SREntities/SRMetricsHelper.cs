@@ -89,9 +89,8 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
 
                 startPosition = newStart;
                 endPosition = newEnd;
-                // Strictly greater: a span that reaches the very end of the text leaves finalText
-                // as first read.
-                if (startPosition >= 0 && EditorText.Length > endPosition)
+                // A span may reach the very end of the text.
+                if (startPosition >= 0 && EditorText.Length >= endPosition)
                 {
                     finalText = EditorText.Substring(startPosition, endPosition - startPosition);
                 }

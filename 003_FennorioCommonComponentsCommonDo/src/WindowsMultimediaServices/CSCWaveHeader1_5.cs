@@ -94,10 +94,11 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
 			this.headerDef.Sort(new FieldDefinitionComparer());
 			foreach (FieldDefinition f in this.headerDef)
 			{
-				// Length is the sum of the sizes only; it does not count the extra byte of padded
-				// fields or the final even-length byte.
-				this.Length += f.size;
+				// Length counts the extra byte of padded fields and, below, the final even-length
+				// byte, as Serialize writes them from position 0.
+				this.Length += f.size + (f.isPadded ? 1 : 0);
 			}
+			this.Length += this.Length % 2;
 
 			this[KnownHeaderFields.Version] = "1.5";
 		}

@@ -34,8 +34,11 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
                     // 'fmt ' chunk was found. Extract format.
                     BinaryReader r = new BinaryReader(stream);
                     // The read is capped at 18 bytes so that a longer fmt chunk never overruns the
-                    // structure.
-                    wfex = WAVEFORMATEX.FromByteArray(r.ReadBytes(Math.Min(chunkSize, WAVEFORMATEX.Size)));
+                    // structure, and a shorter one is zero-filled: a 16-byte PCM chunk gives
+                    // cbSize 0, as in the file-based version.
+                    byte[] format = r.ReadBytes(Math.Min(chunkSize, WAVEFORMATEX.Size));
+                    Array.Resize(ref format, WAVEFORMATEX.Size);
+                    wfex = WAVEFORMATEX.FromByteArray(format);
                     // Read optional bytes.
                     if (wfex.cbSize > 0 && wfex.cbSize < short.MaxValue)
                     {
@@ -776,7 +779,7 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
         /// <remarks>Very similar to a LPWAVEFORMATEX structure.  Lacks version information though.</remarks>
         [Serializable]
         [DataContract]
-        [StructLayout(LayoutKind.Sequential, Size = 18)]
+        [StructLayout(LayoutKind.Sequential, Pack = 2, Size = 18)]
         public class WAVEFORMATEX
         {
             /// <summary>Enumerates all possible supported audio codec formats.</summary>
