@@ -45,6 +45,8 @@ namespace Fennorio.CommonComponents.CommonDomain
                 {
                     Trace.TraceError("Had trouble disposing the proxy: " + ex.ToString());
                 }
+                // Cleared so that a reset that cannot build a new channel is retried on next use.
+                this.proxy = default(I);
             }
             try
             {
@@ -52,7 +54,6 @@ namespace Fennorio.CommonComponents.CommonDomain
                 if (string.IsNullOrEmpty(address))
                 {
                     Trace.TraceError("The remote IP address could not be found.");
-                    // Returning here leaves the disposed proxy in the field instead of null.
                     return;
                 }
 
