@@ -76,6 +76,7 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         {
             // update title bar icon
             this.iconImage.Source = (ImageSource)this.FindResource(this.CurrentPage.Icon.ToString());
+            this.setupLabel.Content = this.CurrentPage.Title;
 
             // rebind button availabilities and visibilities
             this.beginButton.SetBinding(Button.IsEnabledProperty, new Binding(Member.Of(() => this.CurrentPage.BeginAvailable)) { Source = this.CurrentPage });

@@ -65,6 +65,11 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         private CalibrationResult result;
         private bool isDisposed;
         private DispatcherTimer microphoneMutedTimer;
+        /// <summary>
+        /// Sound gathered from the microphone until it holds a whole BufferDuration.
+        /// </summary>
+        private byte[] data = new byte[MaxBufferSize];
+        private int count;
 
         /// <summary>
         /// Event thrown when the amount of sound detected should change.
@@ -167,6 +172,7 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         private void Initialize()
         {
             silencePacketsCount = 0;
+            count = 0;
             packetsWithSound = new List<SoundInformation>();
             // Raises a change to None, which the main window's switch ignores.
             Result = CalibrationResult.None;
@@ -297,9 +303,16 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         {
             try
             {
-                byte[] data = new byte[MaxBufferSize];
-                int count = this.Microphone.GetData(data);
-                SoundInformation info = this.ProcessBuffer(data, count);
+                // The microphone hands over only what it has queued, often 10 to 20 ms, which part
+                // 001 measures as silence, so a whole BufferDuration is gathered first.
+                int size = this.Microphone.GetSampleSizeInBytes(this.Microphone.BufferDuration);
+                this.count += this.Microphone.GetData(this.data, this.count, size - this.count);
+                if (this.count < size)
+                {
+                    return;
+                }
+                this.count = 0;
+                SoundInformation info = this.ProcessBuffer(this.data, size);
 
                 if (OnRecordLevelChange != null)
                 {
