@@ -39,6 +39,8 @@ namespace Fennorio.CommonComponents.Tests
         {
             Assert.Equal(1000, AudioHelper.AlignToBlock(1003, 4));
             Assert.Equal(264600, AudioHelper.ConvertTimeSpanToPosition(TimeSpan.FromSeconds(1.5), 176400, 4));
+            Assert.Equal(102400, AudioHelper.ConvertTimeSpanToPosition(TimeSpan.FromSeconds(3.2), 32000, 2));
+            Assert.Equal(1600, AudioHelper.ConvertTimeSpanToPosition(TimeSpan.FromMilliseconds(50), 32000, 2));
 
             MemoryStream audio = new MemoryStream(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
             audio.Position = 5;
@@ -146,6 +148,9 @@ namespace Fennorio.CommonComponents.Tests
             header[KnownHeaderFields.JobNumber] = 1234567;
             header[KnownHeaderFields.AuthorName] = "Dr Émile";
             header[KnownHeaderFields.DictStart] = new DateTime(2024, 1, 31, 8, 5, 0);
+            header[KnownHeaderFields.DueBy] = new DateTime(2025, 3, 9, 17, 45, 30);
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             Assert.Equal(123456, header[KnownHeaderFields.JobNumber]);
             Assert.Equal("1.5", header[KnownHeaderFields.Version]);
 
@@ -157,7 +162,9 @@ namespace Fennorio.CommonComponents.Tests
             Assert.True(read.Deserialize(new BinaryReader(new MemoryStream(bytes), Encoding.GetEncoding("iso-8859-1"))));
             Assert.Equal("Dr Émile", read[KnownHeaderFields.AuthorName]);
             Assert.Equal(123456, read[KnownHeaderFields.JobNumber]);
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             Assert.Equal(new DateTime(2024, 1, 31, 8, 5, 0), read[KnownHeaderFields.DictStart]);
+            Assert.Equal(new DateTime(2025, 3, 9, 17, 45, 30), read[KnownHeaderFields.DueBy]);
             Assert.Throws<ArgumentException>(() => header[KnownHeaderFields.JobNumber] = "text");
         }
 
@@ -323,7 +330,7 @@ namespace Fennorio.CommonComponents.Tests
 
             byte[] audio = Enumerable.Repeat((byte)7, 32000).ToArray();
             gatherer.Received.Clear();
-            SRLearningHelper.SendSRLearningData(FeverDictation(audio), "Patient John Smith has a fever.", "A1", "R1", "C1", "Smith, John", new MemoryStream(audio), Pcm8k);
+            SRLearningHelper.SendSRLearningData(FeverDictation(audio), "Patient John Smith has a fever.", "A1", "R1", "C1", "SMITH, JOHN", new MemoryStream(audio), Pcm8k);
             sent = gatherer.Received.Single();
             AssertMutedBetween(Samples(sent.Sound), 0.5, 1.5);
             AssertMutedBetween(Samples(sent.OriginalSound), 0.5, 1.5);

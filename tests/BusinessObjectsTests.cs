@@ -38,10 +38,10 @@ namespace Fennorio.CommonComponents.Tests
         public void D14_FieldTagsMergeIntoPlainText()
         {
             JobBag job = Job();
-            provider.Setup(p => p.GetSubjectField(job.Subject, "Vitals", "Weight")).Returns("80 kg");
+            provider.Setup(p => p.GetSubjectField(job.Subject, null, "Poids")).Returns("80 kg");
 
             Assert.Equal("Pt Smith sex Male", FieldHelper.FormatTextWithFields(@"{\rtf1 Pt <!NAME\'a7\{S:LastName\}!> sex <!SX\'a7\{S:Sex\}!>}", job));
-            Assert.Equal("80 kg", FieldHelper.GetFieldValue(new FieldData { ClassType = "O", PropertyName = "Weight", TableName = "Vitals", ColumnName = "Weight" }, job));
+            Assert.Equal("80 kg", FieldHelper.GetFieldValue(FieldHelper.GetFieldData(FieldHelper.ConvertToMetatag("Poids", FieldHelper.ConvertOtherFieldItem("Vitals.Poids"))), job));
 
             string rtf = FieldHelper.RemoveFieldProtectedBackgroundColor(@"{\rtf1 Pt <!NAME\'a7\{S:LastName\}!>}");
             Assert.Contains("NAME", rtf);
@@ -98,6 +98,8 @@ namespace Fennorio.CommonComponents.Tests
             RecipientViewModel recipient = new RecipientViewModel(new Recipient { DisplayName = "Dr Lee", Specialty = "ENT", Addresses = { office } }, "<!City!>\r\n<!Zip code!>");
             Assert.Equal("Dr Lee - ENT", recipient.DisplayNameWithSpecialty);
             Assert.Equal("Dr Lee - ENT <1 Main St, Springfield>", recipient.DisplayNameWithDetails);
+            RecipientAddress twoLines = new RecipientAddress { AddressType = JobDistributionBag.AddressType.Office, Address = "100 boul. René-Lévesque\r\nSuite 4" };
+            Assert.Equal("Dre Nadia Roy <100 boul. René-Lévesque, Suite 4>", new RecipientViewModel(new Recipient { DisplayName = "Dre Nadia Roy", Addresses = { twoLines } }, null).DisplayNameWithDetails);
             Assert.Equal("Springfield H0H", recipient.FormattedOfficeAddressSingleLine.Replace("  ", " "));
             Assert.Equal("H0H", recipient.OfficeAddressZipCode);
             Assert.Equal("Springfield", recipient.OfficeAddressCity);

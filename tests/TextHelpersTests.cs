@@ -36,6 +36,10 @@ namespace Fennorio.CommonComponents.Tests
             Assert.Equal("a", CSVHelper.GetNextCellContents(ref remaining));
             Assert.Equal("b,c", remaining);
             Assert.Equal(new[] { "x,\"y\"", "z" }, ReadCells("\"x,\"\"y\"\"\",z"));
+            System.Threading.Tasks.Task<List<string>[]> unclosed = System.Threading.Tasks.Task.Run(() => new[] { ReadCells("a,\"abc,def"), ReadCells("\"") });
+            Assert.True(unclosed.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(new[] { "a", "abc,def" }, unclosed.Result[0]);
+            Assert.Equal(new string[] { null }, unclosed.Result[1]);
             Assert.Equal("=\"123\"", CSVHelper.FormatForCSV("123", true));
             Assert.Equal(",\"a\"\"b\"", CSVHelper.FormatForCSV("a\"b", false));
         }
@@ -103,6 +107,8 @@ namespace Fennorio.CommonComponents.Tests
             Assert.Equal(duration.DurationTimeSpan.Ticks, Convert.ToInt64(duration));
             Assert.Equal(10000, Convert.ToInt32(new Duration(TimeSpan.FromMilliseconds(1))));
             Assert.Equal((double)duration.DurationTimeSpan.Ticks, Convert.ToDouble(duration));
+            Assert.Equal(duration, Convert.ChangeType(duration, typeof(Duration)));
+            Assert.Equal(duration.DurationTimeSpan, Convert.ChangeType(duration, typeof(TimeSpan)));
         }
 
         [Fact]

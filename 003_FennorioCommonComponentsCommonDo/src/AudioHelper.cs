@@ -15,7 +15,7 @@ namespace Fennorio.CommonComponents.CommonDomain
         {
             // For example 1.5 s at 176400 bytes per second gives 264600, already a multiple of a
             // 4-byte block.
-            long newPosition = (int)(audioTime.TotalSeconds * rawBytesPerSeconds);
+            long newPosition = audioTime.Ticks * rawBytesPerSeconds / System.TimeSpan.TicksPerSecond;
             int newWavePosition = (int)AudioHelper.AlignToBlock(newPosition, nBlockAlign);
 
             return newWavePosition;

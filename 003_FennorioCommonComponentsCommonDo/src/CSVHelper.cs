@@ -18,7 +18,7 @@ namespace Fennorio.CommonComponents.CommonDomain
                 // Skips doubled quotes, which are escaped quotes inside the cell rather than its
                 // closing quote.
                 int lastQuoteIndex = remainingText.IndexOf("\"", 1);
-                while (remainingText.Length > lastQuoteIndex + 1 && remainingText[lastQuoteIndex + 1] == '\"')
+                while (lastQuoteIndex > 0 && remainingText.Length > lastQuoteIndex + 1 && remainingText[lastQuoteIndex + 1] == '\"')
                     lastQuoteIndex = remainingText.IndexOf("\"", lastQuoteIndex + 2);
 
                 if (lastQuoteIndex > 0)
@@ -32,6 +32,7 @@ namespace Fennorio.CommonComponents.CommonDomain
                 else
                 {
                     returnString = remainingText.Substring(1, remainingText.Length - 1);
+                    remainingText = string.Empty;
                 }
             }
             else

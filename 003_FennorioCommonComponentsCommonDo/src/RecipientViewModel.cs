@@ -96,7 +96,7 @@ namespace Fennorio.CommonComponents.CommonDomain
 
 				// Multi-line street values are flattened to one line. CRLF is replaced first so it
 				// becomes a single ", " rather than two.
-				result = result.Replace(Environment.NewLine, ", ").Replace("\r", ", ").Replace("\n", ", ");
+				result = result.Replace("\r\n", ", ").Replace("\r", ", ").Replace("\n", ", ");
 
 				return result;
 			}

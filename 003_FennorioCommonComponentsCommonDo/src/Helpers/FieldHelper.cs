@@ -602,6 +602,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
                     fieldData = new FieldData();
                     fieldData.ClassType = tempArray[0];
                     fieldData.PropertyName = tempArray[1];
+                    fieldData.ColumnName = tempArray[1];
                     
                     if (tempArray.Length > 2)
                     {

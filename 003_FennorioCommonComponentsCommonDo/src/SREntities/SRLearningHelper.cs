@@ -424,7 +424,8 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
 
         /// <summary>
         /// Finds the closest timed word ending at or before startIndex and the closest one starting
-        /// at or after endIndex, skipping words that exactly match a name part.
+        /// at or after endIndex, skipping words whose original or final text matches a name part,
+        /// ignoring case.
         /// </summary>
         private static void FindClosestWords(int startIndex, int endIndex, List<RecognizedWord> allWords, string patientFullName, out RecognizedWord startWord, out RecognizedWord endWord)
         {
@@ -433,7 +434,7 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
             startWord = null;
             endWord = null;
             string[] nameParts = patientFullName.Split(new char[] { ' ', ',' });
-            foreach (var wordMatch in allWords.Where(wm => wm.AudioPosition != null && wm.AudioDuration != null && !nameParts.Any(n => n == wm.OriginalWord)))
+            foreach (var wordMatch in allWords.Where(wm => wm.AudioPosition != null && wm.AudioDuration != null && !nameParts.Any(n => string.Compare(n, wm.OriginalWord, true) == 0 || string.Compare(n, wm.FinalWord, true) == 0)))
             {
                 // Negative distances mean the word overlaps or lies on the other side, so it is
                 // ignored.

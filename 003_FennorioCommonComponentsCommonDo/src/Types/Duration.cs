@@ -251,9 +251,11 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
         /// <returns>An object of a specified type.</returns>
         public object ToType(Type conversionType, IFormatProvider provider)
         {
-            // When the target type is Duration itself, the value is returned as is. Otherwise this
-            // dispatches back to the conversion methods above.
-            return Convert.ChangeType(this, conversionType, provider);
+            // When the target type is Duration itself, the value is returned as is. Other types go
+            // through the conversion of the duration's TimeSpan.
+            if (conversionType == typeof(Duration))
+                return this;
+            return Convert.ChangeType(this.timeSpan, conversionType, provider);
         }
 
         /// <summary>

@@ -200,6 +200,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 				rk = Registry.LocalMachine.OpenSubKey(@"Software\Fennorio");
 			}
 
+			directoryName = String.Empty;
 			if (rk != null)
 			{
 				directoryName = rk.GetValue("LogPath", String.Empty).ToString();

@@ -208,7 +208,7 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
 				}
 				else if (fieldDef.type == typeof(DateTime))
 				{
-					retVal = ((DateTime)fieldDef.value).ToString(KnownConstants.DateTimeFormat);
+					retVal = ((DateTime)fieldDef.value).ToString(KnownConstants.DateTimeFormat, CultureInfo.InvariantCulture);
 				}
 				else if (fieldDef.type == typeof(int))
 				{
