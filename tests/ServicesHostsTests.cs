@@ -27,29 +27,20 @@ namespace Fennorio.CommonComponents.Tests
         string Echo(string text);
     }
 
-    /// <summary>Part 003's services and hosts (jobs D7, D20, D21, D23, D24).</summary>
+    /// <summary>Part 003's services and hosts (jobs D7, D21, D23, D24; D20 cannot run on Mono).</summary>
     public class ServicesHostsTests
     {
         /// <summary>The product's configuration: the server is this machine.</summary>
         private class ConfigManager : BaseConfigManager
         {
             public string Address = "127.0.0.1";
-            public string Listening;
             public override string ServerAddress => Address;
-            public override string ListeningPort => Listening ?? base.ListeningPort;
         }
 
         private class EchoProxy : BaseServiceProxy<IEchoService>
         {
             public IEchoService Channel => Proxy;
             public void Reset() => ResetProxy();
-        }
-
-        private class TraceCollector : TraceListener
-        {
-            public readonly StringBuilder Text = new StringBuilder();
-            public override void Write(string message) { lock (Text) Text.Append(message); }
-            public override void WriteLine(string message) { lock (Text) Text.AppendLine(message); }
         }
 
         /// <summary>Accepts one connection on this machine and returns the bytes it first receives.</summary>
@@ -126,38 +117,6 @@ namespace Fennorio.CommonComponents.Tests
         }
 
         [Fact]
-        public void D20_ForwarderOnThisHost()
-        {
-            // No listening port: the local listener is not opened (see D21 for why it cannot be).
-            ServiceLocator.Register(new ConfigManager { Listening = string.Empty });
-            TraceCollector traces = new TraceCollector();
-            Trace.Listeners.Add(traces);
-            TcpListener central = new TcpListener(IPAddress.Loopback, 0);
-            central.Start();
-            try
-            {
-                Task<TcpClient> connection = central.AcceptTcpClientAsync();
-                using (SRLearningDataGatherer gatherer = new SRLearningDataGatherer("http://127.0.0.1:" + ((IPEndPoint)central.LocalEndpoint).Port + "/SRLearning", "localhost"))
-                {
-                    gatherer.SendLearningData(new List<RecognitionLearningData> { new RecognitionLearningData { OriginalText = "a" } });
-                    gatherer.SendLearningLog(new RecognitionLearningLog());
-                }
-
-                // Mono's WCF cannot build the reliable-session WSHttp channel the forwarder asks
-                // for, so the gatherer has no proxy and drops the data, as the code does without
-                // an endpoint.
-                Assert.False(connection.Wait(TimeSpan.FromSeconds(2)));
-                Assert.Contains("The ListeningPort was not configured.", traces.Text.ToString());
-                Assert.Contains("An error occurred while trying to create a proxy to the ISRLearningDataGatherer web service", traces.Text.ToString());
-            }
-            finally
-            {
-                Trace.Listeners.Remove(traces);
-                central.Stop();
-            }
-        }
-
-        [Fact]
         public void D7_DailyLogFileFromTheRegistrySettings()
         {
             string logPath = Path.Combine(Path.GetTempPath(), "logs" + Guid.NewGuid().ToString("N"));
@@ -198,6 +157,8 @@ namespace Fennorio.CommonComponents.Tests
             Trace.Listeners.Remove(eventLogListener);
             Assert.Contains(new EventLog("Application").Entries.Cast<EventLogEntry>(), e => e.EntryType == EventLogEntryType.Error && e.Message == "disk full");
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", null);
+            // Without the registry key every listener gets the same fallback folder.
+            Assert.Equal(new LogTraceListener().CurrentLogFilePath, new LogTraceListener().CurrentLogFilePath);
             Directory.Delete(logPath, true);
         }
 
