@@ -42,6 +42,14 @@ namespace Fennorio.CommonComponents.Tests
 
             Assert.Equal("Pt Smith sex Male", FieldHelper.FormatTextWithFields(@"{\rtf1 Pt <!NAME\'a7\{S:LastName\}!> sex <!SX\'a7\{S:Sex\}!>}", job));
             Assert.Equal("80 kg", FieldHelper.GetFieldValue(FieldHelper.GetFieldData(FieldHelper.ConvertToMetatag("Poids", FieldHelper.ConvertOtherFieldItem("Vitals.Poids"))), job));
+            // Markers in any case, a marked field with no value, a counter past the list, and a
+            // date counter tag as ConvertToMetatag writes it.
+            Assert.Equal("Nom SMITH / John.", FieldHelper.FormatTextWithFields(@"{\rtf1\ansi Nom <![u:]NOM\'a7\{S:LastName\}!> / <!PRENOM\'a7\{S:FirstName\}!>.}", job));
+            Assert.Equal("Taille  / poids 80 KG / Smith.", FieldHelper.FormatTextWithFields(@"{\rtf1\ansi Taille <![U:]T\'a7\{O:Taille\}!> / poids <![U:]P\'a7\{O:Poids\}!> / <!NOM\'a7\{S:LastName\}!>.}", job));
+            job.Subject.Counters = new List<AuthorSubjectCounterBag> { new AuthorSubjectCounterBag { StartDate = DateTime.Today.AddDays(-5) } };
+            Assert.Equal("Jours 5 / X / Smith.", FieldHelper.FormatTextWithFields(@"{\rtf1\ansi Jours <!J1\'a7\{C:0\}!> / <!J2\'a7\{C:1\}!> / <!NOM\'a7\{S:LastName\}!>.}", job));
+            job.Subject.AdmissionDateAndTime = DateTime.Today.AddDays(-3);
+            Assert.Equal("3", FieldHelper.GetFieldValue(FieldHelper.GetFieldData(FieldHelper.ConvertToMetatag("AdmissionDateAndTime", "{C:11}")), job));
 
             string rtf = FieldHelper.RemoveFieldProtectedBackgroundColor(@"{\rtf1 Pt <!NAME\'a7\{S:LastName\}!>}");
             Assert.Contains("NAME", rtf);

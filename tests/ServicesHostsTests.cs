@@ -133,6 +133,12 @@ namespace Fennorio.CommonComponents.Tests
                 Trace.TraceInformation("routine detail");
                 Trace.TraceError("disk full");
                 listener.Flush();
+                // A LogLevel that is not a number sets no filter, as a missing one does.
+                Registry.LocalMachine.CreateSubKey(@"Software\Fennorio").SetValue("LogLevel", "verbose");
+                LogTraceListener verbose = new LogTraceListener(false, "verbose");
+                verbose.Close();
+                Assert.False(verbose.FilterLevelSet);
+                Assert.Null(verbose.Filter);
             }
             finally
             {

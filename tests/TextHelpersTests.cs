@@ -180,6 +180,11 @@ namespace Fennorio.CommonComponents.Tests
             Assert.Equal("^%{DELETE}", mapping.GetContentHotkey(Button.F2, false));
             Assert.Equal("Hotkey", mapping.GetCommand(Button.F1, false, false, out string hotkeys));
             Assert.Equal("Control+Shift+S", hotkeys);
+            mapping = new UserSpeechMapping();
+            mapping.SetCommand(Button.Play, false, false, "Record", "");
+            mapping.SetCommand(Button.Stop, true, false, "Rewind", "");
+            mapping.SetCommand(Button.Record, true, true, "FForward", "");
+            Assert.Equal(new List<UserSpeechMapping.Command> { UserSpeechMapping.Command.Record, UserSpeechMapping.Command.Rewind, UserSpeechMapping.Command.FForward }, mapping.GetAllMappedCommands());
 
             mapping = new UserSpeechMapping("u1", 1, 2, string.Empty,
                 "<ConfigRoot><CmdBindings ToggleModeRecordOn=\"True\"><Binding Button=\"Play\" Command=\"Submit\"/><Binding Button=\"F3\" Command=\"Complete\"/></CmdBindings><ShiftBindings/></ConfigRoot>");

@@ -558,9 +558,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
 
         try
         {
-            // The double-click pedal table is not part of this union. Union also drops Content
-            // values that are equal in both Command and Hotkey.
-            foreach (Content item in this.commandMapping.Values.Union(this.shiftCommandMapping.Values).Union(this.footPedalSinglelickMapping.Values))
+            // Union drops Content values that are equal in both Command and Hotkey.
+            foreach (Content item in this.commandMapping.Values.Union(this.shiftCommandMapping.Values).Union(this.footPedalSinglelickMapping.Values).Union(this.footPedalDoubleClickMapping.Values))
             {
                 // A stored command that is not a Command name makes Enum.Parse throw. The catch
                 // below then returns only the commands collected up to that point.

@@ -654,11 +654,10 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
                 if (int.TryParse(field.PropertyName, out index))
                 {
                     // Index 10 itself goes to the Counters list, so values 0 to 10 are list
-                    // indexes; the list index is not checked against Count, so an index past the
-                    // end throws.
+                    // indexes; an index past the end of the list finds no counter.
                     if(index > 10)
                     {
-                        PropertyInfo dateInfo = typeof(SubjectBag).GetProperty(field.FieldName);
+                        PropertyInfo dateInfo = typeof(SubjectBag).GetProperty(field.FieldName, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance);
                         if(dateInfo != null && dateInfo.PropertyType == typeof(DateTime))
                         {
                             // The property's metadata token is used as the counter ID, as a number
@@ -666,7 +665,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
                             asCounter = new AuthorSubjectCounterBag() { ID = dateInfo.MetadataToken, StartDate = (DateTime) dateInfo.GetValue(job.Subject, null)};
                         }
                     }
-                    else if (job.Subject.Counters != null && job.Subject.Counters.Count > 0)
+                    else if (job.Subject.Counters != null && job.Subject.Counters.Count > index)
                     {
                         asCounter = job.Subject.Counters[index];
                     }
@@ -1371,17 +1370,15 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
         public static FieldFormat ExtractFormatFromTag(ref string theTag)
         {
             string formatTag = "";
-            // The test ignores case but IndexOf is case sensitive, so a marker written in lower
-            // case makes IndexOf return -1 and Substring throw.
             if (theTag.ToLower().Contains(FieldHelper.Constants.FormatUppercase.ToLower()))
             {
-                int startIndex = theTag.IndexOf(FieldHelper.Constants.FormatUppercase);
+                int startIndex = theTag.IndexOf(FieldHelper.Constants.FormatUppercase, StringComparison.OrdinalIgnoreCase);
                 formatTag = theTag.Substring(startIndex, FieldHelper.Constants.FormatUppercase.Length);
                 theTag = theTag.Remove(startIndex, formatTag.Length);
             }
             if (theTag.ToLower().Contains(FieldHelper.Constants.FormatLowercase.ToLower()))
             {
-                int startIndex = theTag.IndexOf(FieldHelper.Constants.FormatLowercase);
+                int startIndex = theTag.IndexOf(FieldHelper.Constants.FormatLowercase, StringComparison.OrdinalIgnoreCase);
                 // All three cuts use the upper-case marker length, which matches the other two
                 // markers since each is four characters long.
                 formatTag = theTag.Substring(startIndex, FieldHelper.Constants.FormatUppercase.Length);
@@ -1392,7 +1389,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
             // last one found sets the format, and title case is checked last.
             if (theTag.ToLower().Contains(FieldHelper.Constants.FormatTitlecase.ToLower()))
             {
-                int startIndex = theTag.IndexOf(FieldHelper.Constants.FormatTitlecase);
+                int startIndex = theTag.IndexOf(FieldHelper.Constants.FormatTitlecase, StringComparison.OrdinalIgnoreCase);
                 formatTag = theTag.Substring(startIndex, FieldHelper.Constants.FormatUppercase.Length);
                 theTag = theTag.Remove(startIndex, formatTag.Length);
             }
@@ -1518,11 +1515,8 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
 
                         if (field != null)
                         {
-                            // FormatValue calls ToUpper, ToLower or Split on the value for any
-                            // format other than None, so a null value from GetFieldValue with a
-                            // case marker throws here and the catch below returns the text as far
-                            // as it got. The null check after this line covers only the None case.
-                            var fieldValue = FormatValue(FieldHelper.GetFieldValue(field, Job), fieldFormat);
+                            // A field with no value merges as empty text, whatever its format.
+                            var fieldValue = FormatValue(FieldHelper.GetFieldValue(field, Job) ?? string.Empty, fieldFormat);
                             if (fieldValue == null)
                             {
                                 fieldValue = string.Empty;

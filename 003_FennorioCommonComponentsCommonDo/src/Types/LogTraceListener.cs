@@ -48,7 +48,10 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 				int level = -1;
 				// A missing or non-numeric LogLevel leaves level at -1, which sets no filter and
 				// leaves FilterLevelSet false.
-				int.TryParse((rk.GetValue("LogLevel", "-1") ?? level).ToString(), out level);
+				if (!int.TryParse((rk.GetValue("LogLevel", "-1") ?? level).ToString(), out level))
+				{
+					level = -1;
+				}
 				// Any positive level traces everything; zero traces only errors and critical
 				// events.
 				if (level > 0)
