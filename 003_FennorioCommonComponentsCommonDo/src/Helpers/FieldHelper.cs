@@ -1516,11 +1516,12 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
                         if (field != null)
                         {
                             // A field with no value merges as empty text, whatever its format.
-                            var fieldValue = FormatValue(FieldHelper.GetFieldValue(field, Job) ?? string.Empty, fieldFormat);
+                            var fieldValue = FieldHelper.GetFieldValue(field, Job);
                             if (fieldValue == null)
                             {
                                 fieldValue = string.Empty;
                             }
+                            fieldValue = FormatValue(fieldValue, fieldFormat);
 
                             // Replace swaps every copy of the same tag at once, so repeated tags
                             // are filled in a single pass with one lookup.
