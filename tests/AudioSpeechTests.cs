@@ -105,6 +105,7 @@ namespace Fennorio.CommonComponents.Tests
             string second = TempFile(Wav(Pcm8k, new byte[] { 5, 6 }));
             string adpcm = TempFile(Wav(new WaveFile.WAVEFORMATEX(22050, 4, 1, 256), new byte[256]));
             string withHeader = TempFile();
+            string tagged = TempFile(Wav(Pcm8k, new byte[] { 5, 6 }).Concat(Encoding.ASCII.GetBytes("LIST\x04\0\0\0abcd")).ToArray());
             try
             {
                 WaveFile.WAVEFORMATEX format = WaveFile.ExtractWaveFormat(first);
@@ -117,6 +118,10 @@ namespace Fennorio.CommonComponents.Tests
                 Assert.Equal(6, WaveFile.LocateChunk(merged, "data"));
                 Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6 }, new BinaryReader(merged).ReadBytes(6));
                 Assert.False(WaveFile.MergeWaveFiles(new MemoryStream(), new[] { TempFile() }));
+                merged = new MemoryStream();
+                Assert.True(WaveFile.MergeWaveFiles(merged, new[] { first, tagged }));
+                Assert.Equal(6, WaveFile.LocateChunk(merged, "data"));
+                Assert.Equal(merged.Position + 6, merged.Length);
 
                 CSCWaveHeader1_5 header = new CSCWaveHeader1_5();
                 header[KnownHeaderFields.AuthorName] = "Dr Lee";
@@ -137,7 +142,7 @@ namespace Fennorio.CommonComponents.Tests
             }
             finally
             {
-                foreach (string file in new[] { first, second, adpcm, withHeader }) File.Delete(file);
+                foreach (string file in new[] { first, second, adpcm, withHeader, tagged }) File.Delete(file);
             }
         }
 
@@ -191,6 +196,7 @@ namespace Fennorio.CommonComponents.Tests
             Assert.Equal(new[] { 2, 2, 1 }, new[] { words.Rows.Count, answers.Rows.Count, batches.Rows.Count });
             // The job data table is what DatabaseHelper.PerformBulkCopy sends to CSCVRJobData.
             Assert.Equal("CSCVRJobData", words.TableName);
+            Assert.ThrowsAny<Exception>(() => DatabaseHelper.PerformBulkCopy(words, "Data Source=127.0.0.1,1;User ID=sa;Password=none;Connect Timeout=1"));
             Assert.Equal(7, words.Rows[0]["fkJob"]);
             Assert.Equal(contents.AllRecognitionAnswers[0].Key, words.Rows[0]["fkCSCVRAnswer"]);
 
@@ -249,6 +255,7 @@ namespace Fennorio.CommonComponents.Tests
             end = 11;
             Assert.Equal("worlds", SRMetricsHelper.GetFinalWord("Hello worlds", words[1].SplitGroupKey, "world", ref start, ref end, words));
             Assert.Equal(12, end);
+            Assert.Equal("Hello wor", SRMetricsHelper.GetFinalText("Hello wor", words, ref start, ref end));
         }
 
         [Fact]

@@ -216,6 +216,7 @@ namespace Fennorio.CommonComponents.Tests
             Assert.Equal(EntityStateEnum.Unchanged, copy.State);
             Assert.Equal(EntityStateEnum.Modified, note.Clone<Note>(true).State);
             Assert.NotEqual(note, new Note());
+            Assert.Single(new HashSet<Note> { note, copy });
 
             BaseEntityViewModel<Note> model = new BaseEntityViewModel<Note>(null);
             Assert.Equal(EntityStateEnum.Added, model.EntityState);
@@ -290,6 +291,10 @@ namespace Fennorio.CommonComponents.Tests
             Assert.True(new JobBag { FindingsKey = "1" }.IsPriority);
             Assert.Equal("att", new JobBag { AttendingID = "att" }.CosignerToSelect);
             Assert.Equal(Encoding.UTF8.GetBytes("é"), new JobBag { PasswordForOpen = "é" }.PasswordForOpenBytes);
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+            Assert.Equal("Priorité", JobBag.GetCaption("IsPriority"));
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 
             SubjectBag subject = new SubjectBag { SubjectName = "Lee, Ann" };
             provider.Setup(p => p.GetFullJobSubjectBag("5", "S1", null, false, null)).Returns(subject);

@@ -69,6 +69,10 @@ namespace Fennorio.CommonComponents.Tests
             string rtf = @"{\rtf1 x \sscharaux0012 blah sspicalign0 y}";
             RichTextHelper.ReplaceTEImageControlsWithBookmarks(ref rtf);
             Assert.Equal(@"{\rtf1 x {\*\bkmkstart sscharaux12}{\*\bkmkend sscharaux12}y}", rtf);
+            rtf = @"{\rtf1 x \sscharaux12 y sspicalign0 z \sscharaux0013 w sspicalign0 v}";
+            System.Threading.Tasks.Task shortIndex = System.Threading.Tasks.Task.Run(() => RichTextHelper.ReplaceTEImageControlsWithBookmarks(ref rtf));
+            Assert.True(shortIndex.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(@"{\rtf1 x \sscharaux12 y sspicalign0 z {\*\bkmkstart sscharaux13}{\*\bkmkend sscharaux13}v}", rtf);
 
             rtf = "{\\rtf1 abc\r\n\r\n}";
             RichTextHelper.RemoveExtraNewLines(ref rtf, "abc");
@@ -80,6 +84,9 @@ namespace Fennorio.CommonComponents.Tests
         {
             byte[] xml = new SRMetricsSettings { WordsPerLine = 7 }.SerializeToByteArray();
             Assert.Equal(7, xml.Deserialize<SRMetricsSettings>().WordsPerLine);
+            SectionTableBag table = new SectionTableBag { Description = "Vitals", IsAvailableForResearch = true }.SerializeToByteArray().Deserialize<SectionTableBag>();
+            Assert.Equal("Vitals", table.Description);
+            Assert.False(table.IsAvailableForResearch);
 
             byte[] binary = SerializationHelper.ObjectToByteArray(new List<string> { "a" });
             Assert.Equal("a", SerializationHelper.ByteArrayToObject<List<string>>(binary).Single());
@@ -122,6 +129,8 @@ namespace Fennorio.CommonComponents.Tests
             helper.GetPreviousSentence(text, 30, out int? start, out int? end);
             Assert.Equal(0, start);
             Assert.Equal(22, end);
+            helper.GetNextSentence("Okay... Next one.", 1, out start, out end);
+            Assert.Equal(8, start);
             helper.GetCurrentWord(text, 16, out start, out end);
             Assert.Equal("3.5", text.Substring(start.Value, end.Value - start.Value));
             Assert.Equal(new Dictionary<int, string> { { 0, "Hi" }, { 2, "," }, { 4, "Dr." }, { 8, "Who." } }, helper.GetSplitWords("Hi, Dr. Who."));
@@ -193,6 +202,10 @@ namespace Fennorio.CommonComponents.Tests
             Assert.True(mapping.UseToggleRecord);
             Assert.Equal(string.Empty, mapping.GetContentHotkey(Button.F3, false));
             Assert.Contains(UserSpeechMapping.Command.Complete, mapping.GetAllMappedCommands());
+            UserSpeechMapping notLoaded = new UserSpeechMapping("u1", 1, 2, string.Empty, null);
+            notLoaded.SetCommand(Button.F4, false, false, "Complete", "");
+            Assert.Equal("Complete", notLoaded.GetContentCommand(Button.F4));
+            notLoaded.Clear();
 
             mapping.Serialize();
             UserSpeechMapping copy = new UserSpeechMapping("u1", 1, 2, mapping.CustomData, mapping.CustomData);
@@ -242,6 +255,10 @@ namespace Fennorio.CommonComponents.Tests
             Assert.True(SectionColumnType.Number.IsNumeric());
             Assert.Equal(1234.5, "1,234.5".ToNumeric());
             Assert.Equal(3.5, "3,5".ToNumeric());
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
+            Assert.Equal(1234, "1,234".ToNumeric());
+            System.Threading.Thread.CurrentThread.CurrentUICulture = culture;
             Assert.False("abc".TryToNumeric(out _));
         }
 

@@ -3,7 +3,7 @@ using System;
 namespace Fennorio.CommonComponents.CommonDomain
 {
     /// <summary>
-    /// Equality is by Key, while the hash code stays per instance.
+    /// Equality and the hash code are by Key.
     /// </summary>
     [Serializable]
     public abstract class BaseEntity
@@ -53,9 +53,8 @@ namespace Fennorio.CommonComponents.CommonDomain
 
         public override int GetHashCode()
         {
-            // Reference-based hash, so two entities with equal Keys can still land in different
-            // hash buckets.
-            return base.GetHashCode();
+            // Entities with equal Keys land in the same hash bucket.
+            return this.Key.GetHashCode();
         }
     }
 }

@@ -36,8 +36,9 @@ namespace Fennorio.CommonComponents.CommonDomain
                     rtfString = rtfString.Replace(str1, string.Format(RTF_BOOKMARK_STRING, TE_CONTROL_START_TAG + indexOfImageCommand.ToString()));
                 }
 
-                startIndexOfImageRtf = rtfString.IndexOf("\\" + TE_CONTROL_START_TAG);
-                endIndexOfImageRtf = rtfString.IndexOf(TE_CONTROL_END_TAG);
+                // The search goes on after this tag, so one without a 4-digit index is left as is.
+                startIndexOfImageRtf = rtfString.IndexOf("\\" + TE_CONTROL_START_TAG, startIndexOfImageRtf + 1);
+                endIndexOfImageRtf = rtfString.IndexOf(TE_CONTROL_END_TAG, startIndexOfImageRtf + 1);
             }
         }
 

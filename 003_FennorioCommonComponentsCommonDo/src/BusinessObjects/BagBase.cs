@@ -237,10 +237,12 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
                     {
                         if(!row.IsNull(column))
                         {
+                            // A nullable property takes its underlying type, enums included.
+                            Type propertyType = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
                             // Check if the data column is an enum type, the user may have defined
                             // a custom enum and it might be a valid enum value, needs to be converted to a
                             // valid integer value since you cannot cast an object type to an Enum (as is)
-                            if (property.PropertyType.BaseType != null && property.PropertyType.BaseType == typeof(System.Enum))
+                            if (propertyType.BaseType != null && propertyType.BaseType == typeof(System.Enum))
                             {
 
 								// This is required for some data providers, because some of the enums updates in the sp's are base on ints
@@ -250,14 +252,14 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
 								{
 									// Non-string columns are converted straight to the enum's
 									// underlying value, so the database holds the numeric value.
-									property.SetValue(row_result, System.Enum.ToObject(property.PropertyType, row[column]), null);
+									property.SetValue(row_result, System.Enum.ToObject(propertyType, row[column]), null);
 								}
 								else
 								{
 									// String columns are expected to hold a single character; its
 									// character code becomes the enum value. Convert.ToChar throws
 									// on a longer string.
-									property.SetValue(row_result, System.Enum.ToObject(property.PropertyType, Convert.ToChar(row[column])), null);
+									property.SetValue(row_result, System.Enum.ToObject(propertyType, Convert.ToChar(row[column])), null);
 								}
                             }
                             else if (property.PropertyType == typeof(DateTime?))
@@ -274,9 +276,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
                             else
                             {
                                 // Convert.ChangeType throws when the stored value cannot be
-                                // converted to the property type; a nullable property takes its
-                                // underlying type.
-                                property.SetValue(row_result, Convert.ChangeType(row[column], Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType), null);
+                                // converted to the property type.
+                                property.SetValue(row_result, Convert.ChangeType(row[column], propertyType), null);
                             }
                         }
                         else

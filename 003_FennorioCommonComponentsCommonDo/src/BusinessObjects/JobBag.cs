@@ -66,18 +66,19 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
         public static Dictionary<string,string> CustomizedCaptions { get; set; }
 
         /// <summary>
-        /// Returns the raw property name only while CustomizedCaptions is null. Once it is set,
-        /// names missing from both it and the built-in table give an empty string, not the name.
+        /// While CustomizedCaptions is null, names missing from the built-in table give the raw
+        /// property name. Once it is set, names missing from both give an empty string.
         /// </summary>
         public static string GetCaption(string propertyName)
         {
-            if (CustomizedCaptions == null)
+            if (CustomizedCaptions == null && !(Captions.ContainsKey(CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()) &&
+                Captions[CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()].ContainsKey(propertyName)))
             {
                 return propertyName;
             }
             // Custom captions win over the built-in table for every culture and are not keyed by
             // language.
-            if (CustomizedCaptions.ContainsKey(propertyName))
+            if (CustomizedCaptions != null && CustomizedCaptions.ContainsKey(propertyName))
             {
                 return CustomizedCaptions[propertyName];
             }

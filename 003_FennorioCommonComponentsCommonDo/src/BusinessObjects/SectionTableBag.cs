@@ -8,8 +8,8 @@ using Fennorio.CommonComponents.CommonDomain.Helpers;
 
 namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
 {
+    [DataContract]
     [CLSCompliant(true)]
-
     public class SectionTableBag : BagBase
     {
         #region Public Properties

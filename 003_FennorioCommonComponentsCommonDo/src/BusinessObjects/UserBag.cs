@@ -206,8 +206,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
     {
       get
       {
-        // If Lexicons was set to null while a path is still stored, this line throws.
-        if (ActiveLexiconPath != null)
+        // Without lexicons there is no active lexicon, whatever path is stored.
+        if (ActiveLexiconPath != null && Lexicons != null)
           return Lexicons.FirstOrDefault<LexiconBag>(l => l.Path == activeLexiconPath);
         return null;
       }

@@ -226,6 +226,7 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
         /// <param name="customData">current configuration </param>
         /// <param name="baseSpeechMikeModel">speech mike model</param>
         public UserSpeechMapping(string userKey, int defaultKey, int configKey, string defaultData, string customData, string baseSpeechMikeModel)
+            : this()
         {
             // Every field is assigned only when a user key and default data are both given.
             // Otherwise the object keeps its default values: null strings and 0 keys.
@@ -258,6 +259,7 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
             this.IsDefaultConfig = false;
             this.UserKey = null;
             this.UseToggleRecord = false;
+            this.UseTogglePlay = false;
             // The model is reset to an empty string rather than null, which matches the value the
             // shorter constructor passes.
             this.BaseSpeechMikeModel = string.Empty;
@@ -561,10 +563,9 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
             // Union drops Content values that are equal in both Command and Hotkey.
             foreach (Content item in this.commandMapping.Values.Union(this.shiftCommandMapping.Values).Union(this.footPedalSinglelickMapping.Values).Union(this.footPedalDoubleClickMapping.Values))
             {
-                // A stored command that is not a Command name makes Enum.Parse throw. The catch
-                // below then returns only the commands collected up to that point.
-                Command smCmd = (Command)Enum.Parse(typeof(Command), item.Command, true);
-                if (!mappedCommands.Contains(smCmd))
+                // A stored command that is not a Command name is skipped.
+                Command smCmd;
+                if (Enum.TryParse(item.Command, true, out smCmd) && !mappedCommands.Contains(smCmd))
                 {
                     mappedCommands.Add(smCmd);
                 }

@@ -32,13 +32,18 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
             bulkcopy.DestinationTableName = table.TableName;
             try
             {
-                // The write runs on a background task and the method returns without waiting, so
-                // errors from WriteToServer do not reach this catch block.
-                Task.Factory.StartNew(() => bulkcopy.WriteToServer(table));
+                // The write runs on a background task that is waited for, so errors from
+                // WriteToServer are traced here and reach the caller.
+                Task.Factory.StartNew(() => bulkcopy.WriteToServer(table)).Wait();
             }
             catch(Exception e)
             {
                 Trace.TraceError("Error trying to perform BulkCopy. Details: " + e.ToString());
+                throw;
+            }
+            finally
+            {
+                bulkcopy.Close();
             }
         }
     }

@@ -1471,6 +1471,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
 
             rtb.Rtf = RTFText;
             returnString = rtb.Text;
+            rtb.Dispose();
             FieldFormat fieldFormat = FieldFormat.None;
             // Tags before this position could not be parsed and stay in the text.
             int searchStart = 0;
@@ -1608,11 +1609,14 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
             catch (Exception ex)
             {
                 Trace.TraceError(ex.ToString());
+                rtb.Dispose();
                 // On failure the untouched input RTF is returned, not a partly changed one.
                 return rtfText;
             }
 
-            return rtb.Rtf;
+            string resultRtf = rtb.Rtf;
+            rtb.Dispose();
+            return resultRtf;
         }
 
         /// <summary>

@@ -165,7 +165,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
             // terminators are skipped.
             for (int i = searchStartPosition; i < wholeText.Length; ++i)
             {
-                if (!WordSeparators.Contains(wholeText[i]))
+                if (!WordSeparators.Contains(wholeText[i]) && !IsEndOfSentence(i, wholeText))
                     endSentence = i;
 
                 if (IsEndOfSentence(i, wholeText) && endSentence.HasValue)

@@ -288,9 +288,8 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
                     string candidateValue = namePart.Replace(".", "");
                     if (candidateValue.Length > 1)
                     {
-                        // The name part is used as a regex pattern and matches inside longer words
-                        // too.
-                        strippedText = Regex.Replace(strippedText, candidateValue, nameReplacementTag, RegexOptions.IgnoreCase);
+                        // The name part is matched as plain text, inside longer words too.
+                        strippedText = Regex.Replace(strippedText, Regex.Escape(candidateValue), nameReplacementTag, RegexOptions.IgnoreCase);
                     }
                 }
 
@@ -313,7 +312,9 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
         /// </summary>
         private static void StripConfidentialInformationFromOriginalSound(List<RecognizedWord> recognizedWords, MemoryStream soundStream, RecognitionAnswer refAnswer, int startAudioPos, WMM.WaveFile.WAVEFORMATEX waveFormat, string patientFullName)
         {
-            // Unlike the text version, a null or empty name is not checked for here.
+            // As in the text version, a null or empty name leaves the sound as it is.
+            if (string.IsNullOrEmpty(patientFullName))
+                return;
             string[] nameParts = patientFullName.Split(new char[] { ' ', ',' });
 
             var words = recognizedWords.Where(w => 

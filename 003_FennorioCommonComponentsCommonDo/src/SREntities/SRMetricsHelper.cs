@@ -199,7 +199,8 @@ namespace Fennorio.CommonComponents.CommonDomain.SREntities
 
             cleanWordInterval = SRMetricsHelper.GetFinalWord(editorText, lastWord.SplitGroupKey, lastWord.OriginalWord, ref startPositionLastWord, ref endPositionLastWord, recognizedWords, includeSpecialCharanters);
 
-            endPosition = endPositionLastWord;
+            // A stored end past a shortened text stops at the text's end.
+            endPosition = Math.Min(endPositionLastWord, editorText.Length);
 
             return editorText.Substring(startPosition, endPosition - startPosition);
         }

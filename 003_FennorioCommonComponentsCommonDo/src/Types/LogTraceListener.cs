@@ -64,6 +64,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 				}
 
 				FilterLevelSet = level >= 0;
+				rk.Close();
 			}
 		}
 
@@ -81,6 +82,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 		{
 			if (ShouldTrace(eventType))
 			{
+				CheckDate();
 				base.TraceEvent(eventCache, String.Format("{0} {1}", DateTime.Now.ToShortDateString(), DateTime.Now.ToShortTimeString()), eventType, Environment.TickCount / 1000, format, args);
 			}
 		}
@@ -88,8 +90,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 		{
 			if (ShouldTrace(eventType))
 			{
-				// Only this overload switches to a new day's file; the other TraceEvent overloads
-				// keep writing to the current file.
+				// This overload and the format one switch to a new day's file.
 				CheckDate();
 				base.TraceEvent(eventCache, String.Format("{0} {1}", DateTime.Now.ToShortDateString(), DateTime.Now.ToShortTimeString()), eventType, Environment.TickCount / 1000, message);
 				try
@@ -182,9 +183,9 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 				String newLogFilePath = this.GetFileName();
 				currentLogFilePath = newLogFilePath;
 
-				// StreamWriter overwrites an existing file with the same name, such as a file from
-				// an earlier run on the same day.
-				Writer = new StreamWriter(newLogFilePath);
+				// An existing file with the same name, such as a file from an earlier run on the
+				// same day, is appended to.
+				Writer = new StreamWriter(newLogFilePath, true);
 			}
 		}
 
@@ -207,6 +208,7 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 			if (rk != null)
 			{
 				directoryName = rk.GetValue("LogPath", String.Empty).ToString();
+				rk.Close();
 			}
 
 			Assembly assy = Assembly.GetEntryAssembly();
@@ -222,8 +224,9 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 			}
 			else
 			{
-				acomp = Attribute.GetCustomAttribute(assy, typeof(AssemblyCompanyAttribute)) as AssemblyCompanyAttribute;
-				aprod = Attribute.GetCustomAttribute(assy, typeof(AssemblyProductAttribute)) as AssemblyProductAttribute;
+				// An entry assembly without these attributes gets the same fixed names.
+				acomp = Attribute.GetCustomAttribute(assy, typeof(AssemblyCompanyAttribute)) as AssemblyCompanyAttribute ?? new AssemblyCompanyAttribute("Fennorio Systems Corporation");
+				aprod = Attribute.GetCustomAttribute(assy, typeof(AssemblyProductAttribute)) as AssemblyProductAttribute ?? new AssemblyProductAttribute("Centro");
 			}
 			
 			if (!String.IsNullOrEmpty(directoryName))

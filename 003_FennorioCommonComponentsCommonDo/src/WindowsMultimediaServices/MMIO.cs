@@ -45,11 +45,10 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
         public static extern IntPtr Open([In] string szFileName, [In, Out] ref MMIOINFO lpmmioinfo, MMIOFlags dwOpenFlags);
 
         /// <summary>
-        /// The native call returns the byte count read, 0 at end of file or -1 on error, so the
-        /// MMIOError return type here does not hold a real error code.
+        /// Returns the byte count read, 0 at end of file or -1 on error, rather than an error code.
         /// </summary>
         [DllImport("winmm.dll", EntryPoint = "mmioRead")]
-        public static extern MMIOError Read(IntPtr hmmio, IntPtr pch, int cch);
+        public static extern int Read(IntPtr hmmio, IntPtr pch, int cch);
 
         [DllImport("winmm.dll", EntryPoint = "mmioRenameW", CharSet = CharSet.Unicode)]
         public static extern MMIOError Rename([In] string pszFileName, [In] string pszNewFileName, [In, Out] ref MMIOINFO pmmioinfo, int fdwRename);

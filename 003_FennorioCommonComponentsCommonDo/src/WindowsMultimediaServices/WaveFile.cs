@@ -233,12 +233,13 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
                     // FileShare.None makes the open fail if another handle holds the file. Any
                     // exception turns the whole merge into a false result.
                     FileStream input = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None);
-                    if (LocateChunk(input, KnownChunk.DATA) >= 0)
+                    int dataChunkSize = LocateChunk(input, KnownChunk.DATA);
+                    if (dataChunkSize >= 0)
                     {
-                        // LocateChunk leaves the stream just past the data size field, so
-                        // everything from there to the end of the file is counted as data,
-                        // including any chunks that follow it.
-                        inputDataSize += (int)(input.Length - input.Position);
+                        // LocateChunk leaves the stream just past the data size field; the data
+                        // chunk's declared size is counted, at most up to the end of the file, so
+                        // chunks that follow it are left out.
+                        inputDataSize += (int)Math.Min(dataChunkSize, input.Length - input.Position);
                     }
 
                     input.Close();
@@ -293,12 +294,14 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
 
                         FileStream input = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.None);
                         // The data chunk is located again because each file's header length may
-                        // differ. The copy then starts at that file's audio payload.
-                        if (LocateChunk(input, KnownChunk.DATA) >= 0)
+                        // differ. The copy then starts at that file's audio payload and ends with
+                        // the data chunk.
+                        int dataChunkSize = LocateChunk(input, KnownChunk.DATA);
+                        if (dataChunkSize >= 0)
                         {
                             do
                             {
-                                read = input.Read(buffer, 0, KnownConstant.StreamChunkSize);
+                                read = input.Read(buffer, 0, (int)Math.Min(KnownConstant.StreamChunkSize, dataChunkSize - fileSize));
 
                                 outputStream.Write(buffer, 0, read);
 
@@ -393,13 +396,13 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
 
                 if (waveFormat.wFormatTag == WaveFormats.WAVE_FORMAT_IMAADPCM && waveFormat.cbSize == 2)
                 {
-                    // This is the IMA ADPCM extra field, samples per block = (nBlockAlign - 4) * 2
-                    // + 1. For example, a 256-byte block gives 505. These two bytes are the cbSize
-                    // bytes counted in the fmt chunk size above.
-                    headerWriter.Write((short)(((waveFormat.nBlockAlign - 4) * 2) + 1));
+                    // This is the IMA ADPCM extra field, samples per block = (nBlockAlign - 4 *
+                    // nChannels) * 2 / nChannels + 1. For example, a 256-byte mono block gives 505.
+                    // These two bytes are the cbSize bytes counted in the fmt chunk size above.
+                    headerWriter.Write((short)(((waveFormat.nBlockAlign - 4 * waveFormat.nChannels) * 2 / waveFormat.nChannels) + 1));
 
                     // Calculate the ACM sample count
-                    int numOfSamples = (int)(inputAudioStream.Length * (((waveFormat.nBlockAlign - 4f) * 2f + 1f) / waveFormat.nBlockAlign));
+                    int numOfSamples = (int)(inputAudioStream.Length * (((waveFormat.nBlockAlign - 4f * waveFormat.nChannels) * 2f / waveFormat.nChannels + 1f) / waveFormat.nBlockAlign));
 
                     // Write the Fact chunk
                     headerWriter.Write(KnownChunk.FACT.ToCharArray());
@@ -870,10 +873,11 @@ namespace Fennorio.CommonComponents.CommonDomain.WindowsMultimediaServices
 
                 this.nBlockAlign = blockAlignment;
 
-                // For example, mono with a 256-byte block gives (256 - 4) * 2 + 1 = 505 samples.
+                // For example, mono with a 256-byte block gives (256 - 4) * 2 / 1 + 1 = 505 samples,
+                // and stereo with a 512-byte block the same 505 samples per channel.
                 // At 22050 Hz that is 256 * 22050 / 505 = 11177 bytes per second after integer
                 // division.
-                int samplesPerBlock = (((this.nBlockAlign - 4 * this.nChannels) * 2) + this.nChannels);
+                int samplesPerBlock = (((this.nBlockAlign - 4 * this.nChannels) * 2) / this.nChannels) + 1;
                 this.nAvgBytesPerSec = (this.nBlockAlign * this.nSamplesPerSec / samplesPerBlock);
             }
 
