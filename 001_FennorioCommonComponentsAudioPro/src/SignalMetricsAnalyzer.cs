@@ -199,7 +199,8 @@ namespace Fennorio.CommonComponents.AudioProcessing
                     }
 
                     averageSignalSPL = (uint)(globalSignalSPL / Math.Max(1, globalSPLCount));
-                    lowestSPL = transientLowestSPL;
+                    // An empty stream has no block, so its lowest SPL stays zero.
+                    lowestSPL = globalBlocksCount > 0 ? transientLowestSPL : 0;
                     highestSPL = transientHighestSPL;
                     // The mean sample value is turned into dB relative to full scale and shifted
                     // by MaximumSPL; a mean above 55 dB on that scale means a notable DC offset.
