@@ -211,9 +211,10 @@ namespace Fennorio.CommonComponents.CommonAudio
                         }
                         catch (Exception ex)
                         {
-                            // Failures here are logged and swallowed, so the method still returns
-                            // true with whatever values were set before the error.
+                            // Failures here are logged and the method returns false, with
+                            // whatever values were set before the error.
                             Trace.TraceError(ex.ToString());
+                            return false;
                         }
                     }
                 }
