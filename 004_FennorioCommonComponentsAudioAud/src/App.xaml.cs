@@ -28,7 +28,8 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
             MessageBox.Show(string.Format(Fennorio.CommonComponents.Audio.AudioWizard.Properties.Resources.ErrorCalibrating, e.ExceptionObject.ToString()), Fennorio.CommonComponents.Audio.AudioWizard.Properties.Resources.ApplicationTitle, MessageBoxButton.OK, MessageBoxImage.Error);
-            App.Current.Shutdown();
+            // The exception may come from a worker thread, and Shutdown must run on the UI thread.
+            App.Current.Dispatcher.Invoke(new Action(() => App.Current.Shutdown()));
         }
 
         /// <summary>

@@ -118,8 +118,8 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         /// </summary>
         public int minimumVolumeLevel = Properties.Settings.Default.MinimumVolumeLevel;
         /// <summary>
-        /// This is the starting record level applied by Start. In the code shown it is only ever
-        /// lowered, with a floor of zero, and Start does not reset it.
+        /// This is the starting record level applied by Start, which resets it. It is only ever
+        /// lowered, with a floor of zero.
         /// </summary>
         private uint currentMicLevel = 100;
         /// <summary>
@@ -173,6 +173,9 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         {
             silencePacketsCount = 0;
             count = 0;
+            // A new run calibrates from the full level again, as on the first Start.
+            currentMicLevel = 100;
+            noCalibrationCounter = -1;
             packetsWithSound = new List<SoundInformation>();
             // Raises a change to None, which the main window's switch ignores.
             Result = CalibrationResult.None;
@@ -415,6 +418,12 @@ namespace Fennorio.CommonComponents.Audio.AudioWizard
         public void Dispose()
         {
             this.isDisposed = true;
+            // A calibrator whose construction failed has no microphone and nothing hooked.
+            if (this.Microphone != null)
+            {
+                this.Stop();
+                Application.Current.Exit -= new ExitEventHandler(Current_Exit);
+            }
         }
     }
 }
