@@ -73,14 +73,14 @@ namespace Fennorio.CommonComponents.CommonDomain
             
             try
             {
-                string separators = number;
+                string originalNumber = number;
                 number = number.Replace(".", "#").Replace(",", "#").Replace(" ", "#");
 
                 int replaceIndex = number.LastIndexOf("#");
 
                 // The culture's group separator followed by three digits groups thousands, as in
                 // "1,234" under en-US; any other last separator is the decimal point.
-                if (replaceIndex >= 0 && !(separators.Substring(replaceIndex, 1) == ci.NumberFormat.NumberGroupSeparator && number.Length - replaceIndex == 4))
+                if (replaceIndex >= 0 && !(originalNumber.Substring(replaceIndex, 1) == ci.NumberFormat.NumberGroupSeparator && number.Length - replaceIndex == 4))
                 {
                     number = number.Remove(replaceIndex, 1);
                     number = number.Insert(replaceIndex, ci.NumberFormat.NumberDecimalSeparator);

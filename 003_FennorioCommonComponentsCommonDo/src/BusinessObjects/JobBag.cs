@@ -71,8 +71,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
         /// </summary>
         public static string GetCaption(string propertyName)
         {
-            if (CustomizedCaptions == null && !(Captions.ContainsKey(CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()) &&
-                Captions[CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()].ContainsKey(propertyName)))
+            string language = CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower();
+            if (CustomizedCaptions == null && !(Captions.ContainsKey(language) && Captions[language].ContainsKey(propertyName)))
             {
                 return propertyName;
             }
@@ -82,10 +82,10 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
             {
                 return CustomizedCaptions[propertyName];
             }
-            else if (Captions.ContainsKey(CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()))
+            else if (Captions.ContainsKey(language))
             {
-                return Captions[CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()].ContainsKey(propertyName) ? 
-                    Captions[CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower()][propertyName]
+                return Captions[language].ContainsKey(propertyName) ? 
+                    Captions[language][propertyName]
                     : string.Empty;
             }
             return string.Empty;

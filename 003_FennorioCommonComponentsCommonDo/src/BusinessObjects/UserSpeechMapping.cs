@@ -558,8 +558,6 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
             // The list stays in first-seen order and holds each command once.
             List<Command> mappedCommands = new List<Command>();
 
-        try
-        {
             // Union drops Content values that are equal in both Command and Hotkey.
             foreach (Content item in this.commandMapping.Values.Union(this.shiftCommandMapping.Values).Union(this.footPedalSinglelickMapping.Values).Union(this.footPedalDoubleClickMapping.Values))
             {
@@ -570,13 +568,8 @@ namespace Fennorio.CommonComponents.CommonDomain.BusinessObjects
                     mappedCommands.Add(smCmd);
                 }
             }
-        }
-        catch (Exception ex)
-        {
-            Diag.Trace.TraceError("An error occurred while listing the commands used: {0}", ex.ToString());
-        }
 
-        return mappedCommands;
+            return mappedCommands;
         }
 
         /// <summary>

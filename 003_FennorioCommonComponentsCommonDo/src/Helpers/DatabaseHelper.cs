@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
-using System.Threading.Tasks;
 
 namespace Fennorio.CommonComponents.CommonDomain.Helpers
 {
@@ -32,9 +31,9 @@ namespace Fennorio.CommonComponents.CommonDomain.Helpers
             bulkcopy.DestinationTableName = table.TableName;
             try
             {
-                // The write runs on a background task that is waited for, so errors from
-                // WriteToServer are traced here and reach the caller.
-                Task.Factory.StartNew(() => bulkcopy.WriteToServer(table)).Wait();
+                // The write runs on the caller's thread, so errors from WriteToServer are traced
+                // here and reach the caller.
+                bulkcopy.WriteToServer(table);
             }
             catch(Exception e)
             {

@@ -213,21 +213,17 @@ namespace Fennorio.CommonComponents.CommonDomain.Types
 
 			Assembly assy = Assembly.GetEntryAssembly();
 
-			AssemblyCompanyAttribute acomp;
-			AssemblyProductAttribute aprod;
-			if (assy == null)
+			AssemblyCompanyAttribute acomp = null;
+			AssemblyProductAttribute aprod = null;
+			if (assy != null)
 			{
-				// With no entry assembly, for example under some hosts, fixed company and product
-				// names are used.
-				acomp = new AssemblyCompanyAttribute("Fennorio Systems Corporation");
-				aprod = new AssemblyProductAttribute("Centro");
+				acomp = Attribute.GetCustomAttribute(assy, typeof(AssemblyCompanyAttribute)) as AssemblyCompanyAttribute;
+				aprod = Attribute.GetCustomAttribute(assy, typeof(AssemblyProductAttribute)) as AssemblyProductAttribute;
 			}
-			else
-			{
-				// An entry assembly without these attributes gets the same fixed names.
-				acomp = Attribute.GetCustomAttribute(assy, typeof(AssemblyCompanyAttribute)) as AssemblyCompanyAttribute ?? new AssemblyCompanyAttribute("Fennorio Systems Corporation");
-				aprod = Attribute.GetCustomAttribute(assy, typeof(AssemblyProductAttribute)) as AssemblyProductAttribute ?? new AssemblyProductAttribute("Centro");
-			}
+			// With no entry assembly, for example under some hosts, or one without these
+			// attributes, fixed company and product names are used.
+			acomp = acomp ?? new AssemblyCompanyAttribute("Fennorio Systems Corporation");
+			aprod = aprod ?? new AssemblyProductAttribute("Centro");
 			
 			if (!String.IsNullOrEmpty(directoryName))
 			{
